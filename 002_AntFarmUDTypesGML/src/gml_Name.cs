@@ -1,0 +1,25 @@
+using System.Xml;
+
+namespace AntFarmUD.Types.GML {
+    internal class gml_Name {
+        internal string Value { get; private set; }
+
+        internal gml_Name(XmlNode node) {
+            var element = node as XmlElement;
+            if (element != null) {
+                if (element.HasAttributes) {
+                }
+
+                if (element.HasChildNodes) {
+                    foreach (XmlNode n in element.ChildNodes) {
+                        switch (n.Name) {
+                            case "#text":
+                                Value = n.Value;
+                                break;
+                        }
+                    }
+                }
+            }
+        }
+    }
+}
