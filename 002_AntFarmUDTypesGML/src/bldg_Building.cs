@@ -1,4 +1,3 @@
-using AntFarmUD.Classes;
 using System;
 using System.Collections.Generic;
 using System.Xml;

@@ -1,7 +1,6 @@
 using AntFarmUD.Kernel;
 using System;
 using System.Collections.Generic;
-using AntFarmUD.Kernel.Attributes;
 using System.Xml;
 
 namespace AntFarmUD.Types.GML {

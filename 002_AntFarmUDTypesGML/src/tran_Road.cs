@@ -2,7 +2,6 @@ using AntFarmUD.Kernel;
 using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
-using AntFarmUD.Kernel.Attributes;
 using System.Xml;
 
 namespace AntFarmUD.Types.GML {

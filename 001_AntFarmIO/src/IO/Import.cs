@@ -1,4 +1,3 @@
-using AntFarm.API.Interfaces;
 using System;
 using System.IO;
 using AntFarmUD.Kernel;

@@ -465,6 +465,7 @@ namespace AntFarmUD
                     };
                     layerIndex = doc.Layers.Add(l);
                 }
+                objectAttrs.LayerIndex = layerIndex;
             }
             else if (layer.CreateRhinoLayer)
             {
@@ -509,6 +510,7 @@ namespace AntFarmUD
                             break;
                         case wkbGeometryType.wkbMultiSurface:
                         case wkbGeometryType.wkbPolyhedralSurfaceZ:
+                        case wkbGeometryType.wkbMultiPolygon25D:
                             AddSurfaceGeometries(g.Geometry, doc, layerIndex, objectAttrs, layer.Data.Rows[j], attributes, skip, ref records);
                             break;
                         case wkbGeometryType.wkbGeometryCollection:
@@ -523,7 +525,6 @@ namespace AntFarmUD
                         case wkbGeometryType.wkbTriangleM:
                         case wkbGeometryType.wkbTriangleZM:
                         case wkbGeometryType.wkbMultiPoint25D:
-                        case wkbGeometryType.wkbMultiPolygon25D:
                         case wkbGeometryType.wkbPolyhedralSurface: // GDAL >= 2.0
                         case wkbGeometryType.wkbPolyhedralSurfaceM:
                         case wkbGeometryType.wkbPolyhedralSurfaceZM:

@@ -10,6 +10,9 @@ namespace AntFarmIO.UI.Controls
     internal class AFISingleCell : CustomCell
     {
         #region Constructors
+        public AFISingleCell()
+        {
+        }
         #endregion
         #region Methods
         protected override Control OnCreateCell(CellEventArgs args)

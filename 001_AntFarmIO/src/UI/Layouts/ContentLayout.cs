@@ -1,7 +1,6 @@
 using AntFarmIO.UI.ViewModels;
 using Eto.Drawing;
 using Eto.Forms;
-using System.Windows.Media;
 
 namespace AntFarmIO.UI.Layouts
 {

@@ -4,7 +4,6 @@ using AntFarmIO.UI.Types;
 using AntFarmIO.UI.ViewModels;
 using Eto.Drawing;
 using Eto.Forms;
-using Eto.Wpf.Forms.Controls;
 using Rhino.UI.Controls;
 using System;
 using System.IO;

@@ -3,7 +3,9 @@ using AntFarmIO.UI.ViewModels;
 using AntFarmUD.Types;
 using Eto.Drawing;
 using Eto.Forms;
+#if WPF
 using Eto.Wpf.Forms.Controls;
+#endif
 using Rhino.UI.Controls;
 using System;
 
@@ -30,6 +32,7 @@ namespace AntFarmIO.UI.Layouts
             // The header check box is a native WPF control placed into the WPF group box header,
             // so this only works on the WPF platform; elsewhere the group box has no check box and
             // the global settings stay at their view model default.
+#if WPF
             if (ControlObject is EtoGroupBox controlObject)
             {
                 System.Windows.Controls.CheckBox useGlobalSettingsCheckBox = new System.Windows.Controls.CheckBox
@@ -44,6 +47,7 @@ namespace AntFarmIO.UI.Layouts
                 useGlobalSettingsCheckBox.Unchecked += OnUseGlobalSettingsUnChecked;
                 controlObject.Header = useGlobalSettingsCheckBox;
             }
+#endif
 
             StackLayout stackLayout = new StackLayout
             {
@@ -191,6 +195,7 @@ namespace AntFarmIO.UI.Layouts
         #endregion
 
         #region Methods
+#if WPF
         private void OnUseGlobalSettingsChecked(object sender, System.Windows.RoutedEventArgs e)
         {
             ViewModel.UseGlobalImportSettings = true;
@@ -199,6 +204,7 @@ namespace AntFarmIO.UI.Layouts
         {
             ViewModel.UseGlobalImportSettings = false;
         }
+#endif
         /// <summary>
         /// Cancelling the colour dialog keeps the previous colour.
         /// </summary>

@@ -1,0 +1,8 @@
+namespace AntFarmUD.Types.GML
+{
+    internal enum gml_PolygonType
+    {
+        None,
+        Exterior
+    }
+}

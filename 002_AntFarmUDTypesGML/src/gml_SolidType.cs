@@ -1,0 +1,8 @@
+namespace AntFarmUD.Types.GML
+{
+    internal enum gml_SolidType
+    {
+        None,
+        Exterior
+    }
+}
