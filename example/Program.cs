@@ -9,6 +9,11 @@ using Rhino;
 using Rhino.Geometry;
 
 new Application(Eto.Platforms.Gtk);
+// The host's theme shows a button's background colour (the data set colour buttons); Gtk's default
+// theme paints a gradient over it.
+Gtk.CssProvider css = new Gtk.CssProvider();
+css.LoadFromData("button { background-image: none; }");
+Gtk.StyleContext.AddProviderForScreen(Gdk.Screen.Default, css, 600);
 new AntFarmIO.AntFarmIO();
 RhinoDoc doc = new RhinoDoc();
 

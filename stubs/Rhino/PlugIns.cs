@@ -70,15 +70,14 @@ namespace Rhino.UI.Controls
     using Eto.Drawing;
 
     /// <summary>
-    /// A line of one colour between controls.
+    /// A space between controls, filled with one colour.
     /// </summary>
-    public class Divider : Drawable
+    public class Divider : Panel
     {
-        public Color Color { get; set; }
-
-        public Divider()
+        public Color Color
         {
-            Paint += (sender, e) => e.Graphics.FillRectangle(Color, e.ClipRectangle);
+            get => BackgroundColor;
+            set => BackgroundColor = value;
         }
     }
 }

@@ -7,7 +7,7 @@ namespace AntFarmIO.UI.Controls
     /// Represents a Boolean value.
     /// A Boolean value can be either true or false.
     /// </summary>
-    internal class AFIBooleanCell : CustomCell
+    internal class AFIBooleanCell : AFICustomCell
     {
         #region Constructors
         #endregion

@@ -6,7 +6,7 @@ namespace AntFarmIO.UI.Controls
     /// <summary>
     /// provides a grid cell control that allows a user to select a date and time.
     /// </summary>
-    internal class AFIDateTimeCell : CustomCell
+    internal class AFIDateTimeCell : AFICustomCell
     {
         #region Constructors
         #endregion

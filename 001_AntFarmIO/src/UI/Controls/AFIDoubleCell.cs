@@ -8,7 +8,7 @@ namespace AntFarmIO.UI.Controls
     /// A Double value is type of number that can assume both positive and negative values
     /// https://en.wikipedia.org/wiki/Double-precision_floating-point_format
     /// </summary>
-    internal class AFIDoubleCell : CustomCell
+    internal class AFIDoubleCell : AFICustomCell
     {
         #region Constructors
         #endregion

@@ -7,7 +7,7 @@ namespace AntFarmIO.UI.Controls
     /// <summary>
     /// Represents a checkbox that determines whether or not to import the DataTable object or not.
     /// </summary>
-    internal class AFIImportCell : CustomCell
+    internal class AFIImportCell : AFICustomCell
     {
         #region Fields
         internal FileImportViewModel ViewModel { get; private set; }

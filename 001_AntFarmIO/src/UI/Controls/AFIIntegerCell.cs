@@ -9,7 +9,7 @@ namespace AntFarmIO.UI.Controls
     /// https://en.wikipedia.org/wiki/Integer_(computer_science)
     /// Microsoft Spec: 4-byte (32bit) signed integer values, ranging from -2,147,483,648 to 2,147,483,647.
     /// </summary>
-    internal class AFIIntegerCell : CustomCell
+    internal class AFIIntegerCell : AFICustomCell
     {
         #region Constructors
         #endregion

@@ -6,7 +6,7 @@ namespace AntFarmIO.UI.Controls
     /// <summary>
     /// Provides an editable text cell.
     /// </summary>
-    internal class AFINameCell : CustomCell
+    internal class AFINameCell : AFICustomCell
     {
         internal AFINameCell()
         {

@@ -7,7 +7,7 @@ namespace AntFarmIO.UI.Controls
     /// Represents a Single value.
     /// A Single value is a 4-byte floating-point number that can assume both positive and negative values.
     /// </summary>
-    internal class AFISingleCell : CustomCell
+    internal class AFISingleCell : AFICustomCell
     {
         #region Constructors
         public AFISingleCell()

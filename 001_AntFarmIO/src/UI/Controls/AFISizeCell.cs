@@ -6,7 +6,7 @@ namespace AntFarmIO.UI.Controls
     /// <summary>
     /// Grid cell that shows a byte count in human-readable units.
     /// </summary>
-    internal class AFISizeCell : CustomCell
+    internal class AFISizeCell : AFICustomCell
     {
         private static readonly string[] suffixes = { "Bytes", "KB", "MB", "GB", "TB", "PB" };
 

@@ -6,7 +6,7 @@ namespace AntFarmIO.UI.Controls
     /// <summary>
     /// Grid cell that shows a string column value as a plain label.
     /// </summary>
-    internal class AFIStringCell : CustomCell
+    internal class AFIStringCell : AFICustomCell
     {
         public AFIStringCell()
         {

@@ -1,4 +1,5 @@
 using AntFarmIO.Types;
+using AntFarmIO.UI.Controls;
 using AntFarmIO.UI.Layouts;
 using AntFarmIO.UI.ViewModels;
 using Eto.Drawing;
@@ -18,6 +19,11 @@ namespace AntFarmIO.UI.Views
         #endregion
 
         #region Constructors
+        static ImportDialog()
+        {
+            AFICustomCell.Register();
+        }
+
         internal ImportDialog(RhinoDoc doc, string fileName, FileType fileType)
         {
             ViewModel = new FileImportViewModel(fileName, fileType);
