@@ -16,8 +16,6 @@ namespace OSGeo.GDAL
 
     public static class Gdal
     {
-        public static void SetConfigOption(string key, string value) => Native.CPLSetConfigOption(key, value);
-
         public static Driver GetDriverByName(string name)
         {
             IntPtr handle = Native.GDALGetDriverByName(name);

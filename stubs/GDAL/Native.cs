@@ -12,7 +12,6 @@ namespace OSGeo
         const string Lib = "libgdal.so.32";
 
         [DllImport(Lib)] internal static extern void GDALAllRegister();
-        [DllImport(Lib)] internal static extern void CPLSetConfigOption(string key, string value);
         [DllImport(Lib)] internal static extern IntPtr CPLGetLastErrorMsg();
         [DllImport(Lib)] internal static extern IntPtr GDALGetDriverByName(string name);
 

@@ -79,8 +79,6 @@ namespace AntFarmUD
 
                 global::OSGeo.OGR.Driver driver = GetOGRDriver(fileType);
 
-                Gdal.SetConfigOption("OGR_INTERLEAVED_READING", "YES");
-
                 bool project = false;
                 if (!string.IsNullOrEmpty(targetSpatialReferenceString))
                 {
