@@ -6,13 +6,13 @@ namespace AntFarmIO.UI.Controls
     /// <summary>
     /// A grid cell shown through the control its subclass makes. Where the platform's grids only
     /// paint custom cells (Gtk), the control is made and configured for the painted row and its face
-    /// is painted, a label's text or a check box; a click toggles the check box.
+    /// is painted, a label's text or a check box; a click toggles the check box. Each paint makes its
+    /// own control, as each row has its own where the grid hosts them.
     /// </summary>
     internal abstract class AFICustomCell : CustomCell
     {
         #region Fields
         private int column = -1;
-        private Control control;
         #endregion
 
         #region Methods
@@ -44,7 +44,7 @@ namespace AntFarmIO.UI.Controls
             }
 
             CellEventArgs cellArgs = new CellEventArgs(null, this, -1, column, args.Item, args.CellState, null);
-            control ??= OnCreateCell(cellArgs);
+            using Control control = OnCreateCell(cellArgs);
             OnConfigureCell(cellArgs, control);
 
             Color colour = args.IsSelected ? SystemColors.HighlightText : SystemColors.ControlText;
