@@ -31,8 +31,6 @@ namespace Rhino.Geometry
             Y = y;
             Z = z;
         }
-
-        public override string ToString() => X + "," + Y + "," + Z;
     }
 
     public readonly struct Transform
@@ -142,7 +140,7 @@ namespace Rhino.Geometry
     /// </summary>
     public class Brep : GeometryBase
     {
-        public List<Point3d[]> Faces { get; } = new List<Point3d[]>();
+        internal List<Point3d[]> Faces { get; } = new List<Point3d[]>();
 
         /// <summary>
         /// One planar face bounded by a closed curve; null for an open curve.
@@ -174,12 +172,10 @@ namespace Rhino.Geometry
     /// </summary>
     public class InstanceReferenceGeometry : GeometryBase
     {
-        public int ParentIdefIndex { get; }
         readonly IEnumerable<GeometryBase> definition;
 
-        internal InstanceReferenceGeometry(int parentIdefIndex, IEnumerable<GeometryBase> definition)
+        internal InstanceReferenceGeometry(IEnumerable<GeometryBase> definition)
         {
-            ParentIdefIndex = parentIdefIndex;
             this.definition = definition;
         }
 

@@ -48,7 +48,6 @@ namespace Rhino.FileIO
 {
     public class FileReadOptions
     {
-        public bool ImportMode { get; set; } = true;
     }
 }
 

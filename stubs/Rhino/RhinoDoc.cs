@@ -69,7 +69,7 @@ namespace Rhino
         public Guid AddInstanceObject(int instanceDefinitionIndex, Transform instanceXform)
         {
             InstanceDefinition definition = Document.InstanceDefinitions[instanceDefinitionIndex];
-            return Add(new InstanceReferenceGeometry(instanceDefinitionIndex, definition.Geometry), new ObjectAttributes());
+            return Add(new InstanceReferenceGeometry(definition.Geometry), new ObjectAttributes());
         }
 
         Guid Add(GeometryBase geometry, ObjectAttributes attributes)

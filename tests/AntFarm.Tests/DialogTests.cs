@@ -108,12 +108,18 @@ namespace AntFarm.Tests
         }
 
         [Fact]
-        public void PickedColourAppliesToTheDataSet()
+        public void ProjectionThatCantTransformIsReported()
         {
-            APIDataSet dataSet = Assert.Single(Import(new RhinoDoc(), Data.Copy("parcels.shp"), dialog => File0(dialog).DataSetColour = Colors.Red));
+            int before = AntFarmAPI.DataSets.Count;
+            string output = UI.Import(new RhinoDoc(), Data.Copy("places.geojson"), dialog =>
+            {
+                File0(dialog).TargetProjection = "Albers";
+                dialog.ViewModel.ImportButtonCommand.Execute();
+            });
 
-            Assert.Equal(255, dataSet.Settings.Colour.R);
-            Assert.Equal(0, dataSet.Settings.Colour.B);
+            Assert.Equal(before, AntFarmAPI.DataSets.Count);
+            Assert.StartsWith("Failed: FAILURE: Couldn't transform geometry", output);
+            Assert.Contains("import canceled.", output);
         }
 
         [Fact]
