@@ -82,8 +82,9 @@ namespace AntFarmIO.UI.Controls
             if (OnCreateCell(cellArgs) is CheckBox checkBox)
             {
                 OnConfigureCell(cellArgs, checkBox);
-                item.Values[e.Column] = !(checkBox.Checked == true);
-                checkBox.Checked = !(checkBox.Checked == true);
+                bool toggled = checkBox.Checked != true;
+                item.Values[e.Column] = toggled;
+                checkBox.Checked = toggled;
                 grid.Invalidate();
             }
         }

@@ -102,22 +102,25 @@ namespace AntFarmIO.UI.ViewModels
             return layers;
         }
 
+        /// <summary>
+        /// GML files go to the project's own reader when its parser is chosen; XML files, like
+        /// GML, go to GDAL's GML driver.
+        /// </summary>
         private AFUDLayer[] Read(string targetProjection, AFUDGMLParser parser)
         {
-            switch (FileType)
+            if (FileType == FileType.GML && parser == AFUDGMLParser.ISO19136)
             {
-                case FileType.GML when parser == AFUDGMLParser.ISO19136:
-                    return GMLParser.GetLayers(FileInfo.FullName, targetProjection);
-                case FileType.GML:
-                case FileType.XML:
-                    return AFGDAL.GetLayers(FileInfo.FullName, AFUDFileType.GML, targetProjection);
-                case FileType.SHP:
-                    return AFGDAL.GetLayers(FileInfo.FullName, AFUDFileType.SHP, targetProjection);
-                case FileType.OSM:
-                    return AFGDAL.GetLayers(FileInfo.FullName, AFUDFileType.OSM, targetProjection);
-                default:
-                    return AFGDAL.GetLayers(FileInfo.FullName, AFUDFileType.GeoJSon, targetProjection);
+                return GMLParser.GetLayers(FileInfo.FullName, targetProjection);
             }
+
+            AFUDFileType fileType = FileType switch
+            {
+                FileType.GML or FileType.XML => AFUDFileType.GML,
+                FileType.SHP => AFUDFileType.SHP,
+                FileType.OSM => AFUDFileType.OSM,
+                _ => AFUDFileType.GeoJSon
+            };
+            return AFGDAL.GetLayers(FileInfo.FullName, fileType, targetProjection);
         }
         #endregion
     }
