@@ -133,6 +133,8 @@ namespace AntFarm.Tests
             Assert.Equal(255, dataSet.Settings.Colour.R);
             Assert.Equal(5, dataSet.Records.Count);
             Assert.Equal(new[] { "GISID", "name", "height", "owner", "area" }, dataSet.GetAttributes().Select(a => a.Name));
+            APIRecord farm = dataSet.Records[doc.Objects[4].Id];
+            Assert.Equal(new Dictionary<string, object> { ["GISID"] = 2, ["owner"] = "Farm", ["area"] = 400.0 }, farm.Values.ToDictionary(v => v.Key.Name, v => v.Value));
             int merged = doc.Layers.FindName("All").Index;
             Assert.All(doc.Objects, o => Assert.Equal(merged, o.Attributes.LayerIndex));
         }

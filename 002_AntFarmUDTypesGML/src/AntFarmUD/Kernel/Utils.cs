@@ -19,21 +19,27 @@ namespace AntFarmUD.Kernel
         }
 
         /// <summary>
-        /// A record for the document object: the row's values, less the skipped column indexes
-        /// (given in descending order), paired with the attributes in order.
+        /// A record for the document object: each of the row's values, less the skipped column
+        /// indexes (given in descending order), under the attribute of its column's name; an id
+        /// column (any letter case) goes to GISID.
         /// </summary>
         internal static APIRecord GetRecord(Guid id, List<int> skip, List<APIAttribute> attributes, DataRow row)
         {
-            List<object> values = row.ItemArray.ToList();
+            List<DataColumn> columns = row.Table.Columns.Cast<DataColumn>().ToList();
             foreach (int index in skip)
             {
-                values.RemoveAt(index);
+                columns.RemoveAt(index);
             }
 
             APIRecord record = new APIRecord(id);
-            for (int i = 0; i < attributes.Count && i < values.Count; i++)
+            foreach (DataColumn column in columns)
             {
-                record.Values[attributes[i]] = values[i];
+                string name = column.ColumnName.Equals("id", StringComparison.CurrentCultureIgnoreCase) ? "GISID" : column.ColumnName;
+                APIAttribute attribute = attributes.FirstOrDefault(a => a.Name.Equals(name));
+                if (attribute != null)
+                {
+                    record.Values[attribute] = row[column];
+                }
             }
 
             return record;
