@@ -1,4 +1,5 @@
 using AntFarm.API;
+using AntFarmIO.Types;
 using AntFarmIO.UI.Layouts;
 using AntFarmIO.UI.Types;
 using AntFarmIO.UI.ViewModels;
@@ -105,6 +106,29 @@ namespace AntFarm.Tests
             Rhino.DocObjects.Layer layer = doc.Layers.FindName("places");
             Assert.All(doc.Objects, o => Assert.Equal(layer.Index, o.Attributes.LayerIndex));
             Assert.Equal(1113194.9, doc.Objects[0].Geometry.Points.Single().X, 1);
+        }
+
+        [Fact]
+        public void TablesShowAsGridOrTabsAsTheirNumberChanges()
+        {
+            UI.Run(() =>
+            {
+                FileInfoViewModel viewModel = new FileInfoViewModel(new FileInfo(Data.Copy("city.gml")), FileType.GML);
+                viewModel.Update();
+                TabPageLayout layout = new TabPageLayout(viewModel);
+
+                viewModel.SelectedGMLParser = AFUDGMLParser.ISO19136;
+                viewModel.Update();
+                layout.Update();
+                Assert.Same(layout.TreeGridView, layout.Items.Last().Control);
+                Assert.Contains("GMLID", layout.TreeGridView.Columns.Select(c => c.HeaderText));
+
+                viewModel.SelectedGMLParser = AFUDGMLParser.GDAL;
+                viewModel.Update();
+                layout.Update();
+                Assert.Same(layout.TabControl, layout.Items.Last().Control);
+                Assert.Equal(4, layout.TabControl.Pages.Count);
+            });
         }
 
         [Fact]

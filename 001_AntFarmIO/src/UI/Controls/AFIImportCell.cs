@@ -67,8 +67,10 @@ namespace AntFarmIO.UI.Controls
                 item.GetValue(args.Column) is bool value)
             {
                 // The handler is detached while the state is set from data, so filling or reusing
-                // a cell does not count as a user toggle and does not trigger a refresh.
+                // a cell does not count as a user toggle and does not trigger a refresh; a reused
+                // cell takes its new row's file name.
                 checkBox.CheckedChanged -= OnCheckedChanged;
+                checkBox.Tag = item.GetValue(1);
                 if (value)
                 {
                     checkBox.Checked = true;

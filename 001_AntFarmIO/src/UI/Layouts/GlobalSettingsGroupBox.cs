@@ -38,6 +38,7 @@ namespace AntFarmIO.UI.Layouts
                 System.Windows.Controls.CheckBox useGlobalSettingsCheckBox = new System.Windows.Controls.CheckBox
                 {
                     Content = "Use Global Settings: ",
+                    IsChecked = ViewModel.UseGlobalImportSettings,
                     Margin = new System.Windows.Thickness(4, 2, 4, 0),
                     FontWeight = System.Windows.FontWeights.Bold,
                 };

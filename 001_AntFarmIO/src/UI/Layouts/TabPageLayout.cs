@@ -75,9 +75,8 @@ namespace AntFarmIO.UI.Layouts
             try
             {
                 if (ViewModel.Data == null || ViewModel.Data.Length < 1) { return; }
-                // The case chosen here must match the layout made in the constructor, because
-                // OneDataTable uses TreeGridView, which exists only when there was at most one
-                // table at construction.
+                // Where the number of tables changed since construction, the grid or the tabs
+                // take the other's place.
                 switch (ViewModel.Data.Length)
                 {
                     case 1:
@@ -101,6 +100,12 @@ namespace AntFarmIO.UI.Layouts
         {
             try
             {
+                if (TreeGridView == null)
+                {
+                    TreeGridView = new TreeGridView() { GridLines = GridLines.Both, RowHeight = 24, Border = BorderType.Line };
+                    Items[Items.Count - 1] = new StackLayoutItem(TreeGridView, true);
+                    TabControl = null;
+                }
                 var tags = GenerateColumns(TreeGridView, ViewModel.Data[0].Data);
                 GenerateRows(TreeGridView, ViewModel.Data[0].Data, tags);
             }
@@ -114,9 +119,12 @@ namespace AntFarmIO.UI.Layouts
         {
             try
             {
-                // Guards the case where data grew past one table after construction; a TabControl
-                // made here is not added to Items, so it is not shown.
-                if (TabControl == null) { TabControl = new TabControl(); }
+                if (TabControl == null)
+                {
+                    TabControl = new TabControl() { TabPosition = DockPosition.Bottom };
+                    Items[Items.Count - 1] = new StackLayoutItem(TabControl, true);
+                    TreeGridView = null;
+                }
                 // Pages are cleared first so repeated updates do not add duplicate tabs.
                 TabControl.Pages.Clear();
                 foreach (var table in ViewModel.Data)
