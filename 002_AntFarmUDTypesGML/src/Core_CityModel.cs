@@ -65,7 +65,7 @@ namespace AntFarmUD.Types.GML
                             break;
 
                         case "cityObjectMember":
-                            this.CityObjectMembers.Add(new core_CityObjectMember(child, this.BoundedBy.Envelope.SourceDimension));
+                            this.CityObjectMembers.Add(new core_CityObjectMember(child, this.BoundedBy?.Envelope?.SourceDimension ?? -1));
                             break;
                     }
                 }
@@ -451,10 +451,13 @@ namespace AntFarmUD.Types.GML
                 if (cityObject.Bldg_Building != null)
                 {
                     object[] rhinoGeometries = null;
+                    // Parts within parts follow their building's own parts.
+                    List<bldg_BuildingPart> parts = new List<bldg_BuildingPart>(cityObject.Bldg_Building.BuildingParts);
+                    for (int p = 0; p < parts.Count; p++) { parts.AddRange(parts[p].BuildingParts); }
 
-                    if (cityObject.Bldg_Building.BoundedBy.Count + cityObject.Bldg_Building.BuildingParts.Count > 0)
+                    if (cityObject.Bldg_Building.BoundedBy.Count + parts.Count > 0)
                     {
-                        rhinoGeometries = new object[cityObject.Bldg_Building.BoundedBy.Count + cityObject.Bldg_Building.BuildingParts.Count];
+                        rhinoGeometries = new object[cityObject.Bldg_Building.BoundedBy.Count + parts.Count];
 
                         for (int j = 0; j < cityObject.Bldg_Building.BoundedBy.Count; j++)
                         {
@@ -468,9 +471,9 @@ namespace AntFarmUD.Types.GML
                             }
                         }
 
-                        for (int j = 0; j < cityObject.Bldg_Building.BuildingParts.Count; j++)
+                        for (int j = 0; j < parts.Count; j++)
                         {
-                            bldg_BuildingPart part = cityObject.Bldg_Building.BuildingParts[j];
+                            bldg_BuildingPart part = parts[j];
 
                             object[] partGeometries = new object[part.BoundedBy.Count];
 
@@ -486,11 +489,17 @@ namespace AntFarmUD.Types.GML
                                 }
                             }
 
+                            if (part.BoundedBy.Count == 0 && part.Lod1Solid != null)
+                            {
+                                partGeometries = part.Lod1Solid.Solid.CompositeSurface.SurfaceMembers.Select(s => (object)GetSurfaceMember(s, project, cityObject.Bldg_Building.GmlBoundedBy?.Envelope?.SourceSpatialReference, targetSpatialReference)).ToArray();
+                            }
+
                             rhinoGeometries[cityObject.Bldg_Building.BoundedBy.Count + j] = partGeometries;
                         }
                     }
 
-                    if (cityObject.Bldg_Building.Lod1Solid != null)
+                    // The LoD1 solid stands in only where no LoD2 surfaces or parts were found.
+                    if (cityObject.Bldg_Building.Lod1Solid != null && rhinoGeometries == null)
                     {
                         rhinoGeometries = new object[cityObject.Bldg_Building.Lod1Solid.Solid.CompositeSurface.SurfaceMembers.Count];
 
@@ -672,7 +681,7 @@ namespace AntFarmUD.Types.GML
                             }
                             catch (ApplicationException)
                             {
-                                point3Ds[k] = new Point3d(pos.Values[0], pos.Values[1], pos.Values[2]);
+                                throw new AFUDException(AFUDExceptionCode.Transform, "FAILURE: Couldn't transform point " + string.Join(" ", pos.Values));
                             }
                         }
                         else

@@ -81,7 +81,7 @@ namespace AntFarmUD.Types.GML
                         break;
                     default:
                         LookUpCountry(childNode);
-                        return;
+                        break;
                 }
             }
         }

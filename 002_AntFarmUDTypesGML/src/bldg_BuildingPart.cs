@@ -74,6 +74,18 @@ namespace AntFarmUD.Types.GML
                         case "bldg:BuildingPart":
                             BuildingParts.Add(new bldg_BuildingPart(childNode));
                             break;
+                        case "bldg:consistsOfBuildingPart":
+                            foreach (XmlNode partNode in childNode.ChildNodes)
+                            {
+                                if (partNode.Name == "bldg:BuildingPart")
+                                {
+                                    BuildingParts.Add(new bldg_BuildingPart(partNode));
+                                }
+                            }
+                            break;
+                        case "bldg:lod1Solid":
+                            Lod1Solid = new bldg_Lod1Solid(childNode);
+                            break;
                         case "bldg:lod2Solid":
                             Lod2Solid = new bldg_Lod2Solid(childNode);
                             break;

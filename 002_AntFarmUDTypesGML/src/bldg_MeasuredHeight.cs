@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace AntFarmUD.Types.GML
@@ -34,7 +35,7 @@ namespace AntFarmUD.Types.GML
                         }
                     }
                 }
-                if(double.TryParse(element.InnerText, out double height))
+                if(double.TryParse(element.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture, out double height))
                 {
                     Height = height;
                 }

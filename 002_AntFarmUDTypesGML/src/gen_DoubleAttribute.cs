@@ -1,5 +1,6 @@
 namespace AntFarmUD.Types.GML
 {
+    using System.Globalization;
     using System.Xml;
 
     internal class gen_DoubleAttribute
@@ -33,7 +34,7 @@ namespace AntFarmUD.Types.GML
                                     switch (child.Name)
                                     {
                                         case "gen:value":
-                                            if (double.TryParse(child.InnerText, out double value))
+                                            if (double.TryParse(child.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
                                             {
                                                 this.Value = value;
                                             }

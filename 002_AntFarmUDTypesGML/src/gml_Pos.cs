@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Concurrent;
+using System.Globalization;
 using AntFarmUD.Kernel;
 using System.Xml;
 
@@ -36,12 +37,12 @@ namespace AntFarmUD.Types.GML {
                 }
 
                 if (!string.IsNullOrEmpty(element.InnerText)) {
-                    string[] values = element.InnerText.Split(' ');
+                    string[] values = element.InnerText.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                     if (values.Length == Dimension) {
                         Values = new List<double>();
                         foreach (string value in values) {
                             double resultValue;
-                            if (double.TryParse(value, out resultValue)) {
+                            if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out resultValue)) {
                                 Values.Add(resultValue);
                             }
                         }

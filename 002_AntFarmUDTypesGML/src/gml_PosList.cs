@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Concurrent;
+using System.Globalization;
 using AntFarmUD.Kernel;
 using System.Xml;
 
@@ -32,9 +33,9 @@ namespace AntFarmUD.Types.GML {
                 }
                 var textNode  = element.FirstChild as XmlText;
                 if (textNode != null) {
-                    var textValue = textNode.Data.Replace("\n", "").Replace("\r", "");
+                    var textValue = textNode.Data.Replace("\n", " ").Replace("\r", " ");
                     textValue = textValue.Trim();
-                    string[] values = textValue.Split(' ');
+                    string[] values = textValue.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                     if (values.Length % SrsDimension == 0) {
                         Positions = new List<gml_Pos>();
                         var split = Utils.Split(values, SrsDimension);
@@ -42,7 +43,7 @@ namespace AntFarmUD.Types.GML {
                             var doubles = new List<double>();
                             foreach (var value in valuearray) {
                                 double resultValue;
-                                if (double.TryParse(value, out resultValue)) {
+                                if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out resultValue)) {
                                     doubles.Add(resultValue);
                                 }
                             }
@@ -57,14 +58,14 @@ namespace AntFarmUD.Types.GML {
         internal void Add(XmlNode node) {
             var textNode = node.FirstChild as XmlText;
             if (textNode != null) {
-                string[] values = textNode.Data.Split(' ');
+                string[] values = textNode.Data.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                 if (values.Length % SrsDimension == 0) {
                     var split = Utils.Split(values, SrsDimension);
                     foreach (var valuearray in split) {
                         var doubles = new List<double>();
                         foreach (var value in valuearray) {
                             double resultValue;
-                            if (double.TryParse(value, out resultValue)) {
+                            if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out resultValue)) {
                                 doubles.Add(resultValue);
                             }
                         }

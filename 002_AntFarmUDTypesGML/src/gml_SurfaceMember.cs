@@ -32,7 +32,7 @@ namespace AntFarmUD.Types.GML {
                             GmlPolygon = new gml_Polygon(n, srsDimension);
                             break;
                         case "gml:CompositeSurface":
-                            GmlCompositeSurface = new gml_CompositeSurface(n);
+                            GmlCompositeSurface = new gml_CompositeSurface(n, srsDimension);
                             break;
                     }
                 }

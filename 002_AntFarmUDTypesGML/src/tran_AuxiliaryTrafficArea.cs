@@ -77,12 +77,14 @@ namespace AntFarmUD.Types.GML {
                                                     GmlBoundedBy = new gml_BoundedBy(cn);
                                                     break;
                                                 case "creationDate":
+                                                case "core:creationDate":
                                                     DateTime resultCreationDate;
                                                     if (DateTime.TryParse(cn.InnerText, out resultCreationDate)) {
                                                         CreationDate = resultCreationDate;
                                                     }
                                                     break;
                                                 case "externalReference":
+                                                case "core:externalReference":
                                                     ExternalReference = new core_ExternalReference(cn);
                                                     break;
                                                 case "gen:doubleAttribute":
@@ -136,12 +138,14 @@ namespace AntFarmUD.Types.GML {
                                                     GmlBoundedBy = new gml_BoundedBy(cn);
                                                     break;
                                                 case "creationDate":
+                                                case "core:creationDate":
                                                     DateTime resultCreationDate;
                                                     if (DateTime.TryParse(cn.InnerText, out resultCreationDate)) {
                                                         CreationDate = resultCreationDate;
                                                     }
                                                     break;
                                                 case "externalReference":
+                                                case "core:externalReference":
                                                     ExternalReference = new core_ExternalReference(cn);
                                                     break;
                                                 case "gen:doubleAttribute":

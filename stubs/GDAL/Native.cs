@@ -38,6 +38,7 @@ namespace OSGeo
         [DllImport(Lib)] internal static extern int OGR_F_GetFieldAsInteger(IntPtr feature, int index);
         [DllImport(Lib)] internal static extern long OGR_F_GetFieldAsInteger64(IntPtr feature, int index);
         [DllImport(Lib)] internal static extern IntPtr OGR_F_GetFieldAsIntegerList(IntPtr feature, int index, out int count);
+        [DllImport(Lib)] internal static extern IntPtr OGR_F_GetFieldAsInteger64List(IntPtr feature, int index, out int count);
         [DllImport(Lib)] internal static extern double OGR_F_GetFieldAsDouble(IntPtr feature, int index);
         [DllImport(Lib)] internal static extern IntPtr OGR_F_GetFieldAsDoubleList(IntPtr feature, int index, out int count);
         [DllImport(Lib)] internal static extern IntPtr OGR_F_GetFieldAsString(IntPtr feature, int index);

@@ -164,6 +164,18 @@ namespace OSGeo.OGR
             return list;
         }
 
+        public long[] GetFieldAsInteger64List(int id, out int count)
+        {
+            IntPtr values = Native.OGR_F_GetFieldAsInteger64List(handle, id, out count);
+            long[] list = new long[count];
+            if (count > 0)
+            {
+                Marshal.Copy(values, list, 0, count);
+            }
+
+            return list;
+        }
+
         public double GetFieldAsDouble(int id) => Native.OGR_F_GetFieldAsDouble(handle, id);
 
         public double[] GetFieldAsDoubleList(int id, out int count)

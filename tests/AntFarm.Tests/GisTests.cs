@@ -51,6 +51,17 @@ namespace AntFarm.Tests
         }
 
         [Fact]
+        public void Integer64ListKeepsItsValues()
+        {
+            string path = Data.Copy("places.geojson");
+            File.WriteAllText(path, "{ \"type\": \"FeatureCollection\", \"features\": [ { \"type\": \"Feature\", \"properties\": { \"counts\": [ 1, 5000000000 ] }, \"geometry\": null } ] }");
+
+            AFUDLayer layer = Assert.Single(AFGDAL.GetLayers(path, AFUDFileType.GeoJSon, ""));
+
+            Assert.Equal(new long[] { 1, 5000000000 }, layer.Data.Rows[0]["counts"]);
+        }
+
+        [Fact]
         public void ShapefileGivesPolygonsAndSourceProjectionName()
         {
             AFUDLayer layer = Assert.Single(Model("parcels.shp", AFUDFileType.SHP).Layers);
@@ -123,7 +134,9 @@ namespace AntFarm.Tests
         public void MergedImportWritesOneDataSetWithEveryObjectOnTheMergedLayer()
         {
             RhinoDoc doc = new RhinoDoc();
-            AFUDIO io = Importer(doc, Model("places.geojson", AFUDFileType.GeoJSon), Model("parcels.shp", AFUDFileType.SHP));
+            AFUDModel places = Model("places.geojson", AFUDFileType.GeoJSon);
+            places.Layers[0].ImportColumnDict["height"] = false;
+            AFUDIO io = Importer(doc, places, Model("parcels.shp", AFUDFileType.SHP));
             io.MergeData = true;
             io.MergeDataSetName = "All";
 
@@ -132,7 +145,7 @@ namespace AntFarm.Tests
             Assert.Equal("All", dataSet.Name);
             Assert.Equal(255, dataSet.Settings.Colour.R);
             Assert.Equal(5, dataSet.Records.Count);
-            Assert.Equal(new[] { "GISID", "name", "height", "owner", "area" }, dataSet.GetAttributes().Select(a => a.Name));
+            Assert.Equal(new[] { "GISID", "name", "owner", "area" }, dataSet.GetAttributes().Select(a => a.Name));
             APIRecord farm = dataSet.Records[doc.Objects[4].Id];
             Assert.Equal(new Dictionary<string, object> { ["GISID"] = 2, ["owner"] = "Farm", ["area"] = 400.0 }, farm.Values.ToDictionary(v => v.Key.Name, v => v.Value));
             int merged = doc.Layers.FindName("All").Index;

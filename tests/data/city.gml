@@ -4,7 +4,7 @@
   <gml:boundedBy>
     <gml:Envelope srsName="EPSG:25832" srsDimension="3">
       <gml:lowerCorner>500000 5500000 0</gml:lowerCorner>
-      <gml:upperCorner>500100 5500100 20</gml:upperCorner>
+      <gml:upperCorner>500100.5 5500100 20</gml:upperCorner>
     </gml:Envelope>
   </gml:boundedBy>
   <core:cityObjectMember>
@@ -18,7 +18,7 @@
       <gen:stringAttribute name="Use"><gen:value>Office</gen:value></gen:stringAttribute>
       <gen:doubleAttribute name="Volume"><gen:value>1000.5</gen:value></gen:doubleAttribute>
       <bldg:roofType>1030</bldg:roofType>
-      <bldg:measuredHeight uom="urn:adv:uom:m">10</bldg:measuredHeight>
+      <bldg:measuredHeight uom="urn:adv:uom:m">10.5</bldg:measuredHeight>
       <bldg:storeysAboveGround>3</bldg:storeysAboveGround>
       <bldg:consistsOfBuildingPart>
         <bldg:BuildingPart gml:id="B1P1">
@@ -27,6 +27,11 @@
               <bldg:lod2MultiSurface><gml:MultiSurface><gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing><gml:posList srsDimension="3">500000 5500000 12 500005 5500000 12 500005 5500005 12 500000 5500000 12</gml:posList></gml:LinearRing></gml:exterior></gml:Polygon></gml:surfaceMember></gml:MultiSurface></bldg:lod2MultiSurface>
             </bldg:RoofSurface>
           </bldg:boundedBy>
+          <bldg:consistsOfBuildingPart>
+            <bldg:BuildingPart gml:id="B1P1P1">
+              <bldg:lod1Solid><gml:Solid><gml:exterior><gml:CompositeSurface><gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing><gml:posList srsDimension="3">500005 5500005 12 500008 5500005 12 500008 5500008 12 500005 5500005 12</gml:posList></gml:LinearRing></gml:exterior></gml:Polygon></gml:surfaceMember></gml:CompositeSurface></gml:exterior></gml:Solid></bldg:lod1Solid>
+            </bldg:BuildingPart>
+          </bldg:consistsOfBuildingPart>
         </bldg:BuildingPart>
       </bldg:consistsOfBuildingPart>
       <bldg:boundedBy>
@@ -44,10 +49,12 @@
           <bldg:lod2MultiSurface><gml:MultiSurface><gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing><gml:posList srsDimension="3">500000 5500000 0 500000 5500010 0 500010 5500010 0 500010 5500000 0 500000 5500000 0</gml:posList></gml:LinearRing></gml:exterior></gml:Polygon></gml:surfaceMember></gml:MultiSurface></bldg:lod2MultiSurface>
         </bldg:GroundSurface>
       </bldg:boundedBy>
+      <bldg:lod1Solid><gml:Solid><gml:exterior><gml:CompositeSurface><gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing><gml:posList srsDimension="3">500000 5500000 10 500010 5500000 10 500010 5500010 10 500000 5500000 10</gml:posList></gml:LinearRing></gml:exterior></gml:Polygon></gml:surfaceMember></gml:CompositeSurface></gml:exterior></gml:Solid></bldg:lod1Solid>
       <bldg:address>
         <core:Address>
           <xAL:AddressDetails>
             <xAL:Country>
+              <xAL:CountryNameCode>DE</xAL:CountryNameCode>
               <xAL:CountryName>Germany</xAL:CountryName>
               <xAL:Locality Type="Town">
                 <xAL:LocalityName>Musterstadt</xAL:LocalityName>
@@ -82,7 +89,11 @@
       <tran:trafficArea>
         <tran:TrafficArea gml:id="R1T">
           <tran:function>1000</tran:function>
-          <tran:lod2MultiSurface><gml:MultiSurface><gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing><gml:posList srsDimension="3">500020 5500000 0 500030 5500000 0 500030 5500100 0 500020 5500000 0</gml:posList></gml:LinearRing></gml:exterior></gml:Polygon></gml:surfaceMember></gml:MultiSurface></tran:lod2MultiSurface>
+          <tran:lod2MultiSurface><gml:MultiSurface><gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing><gml:posList srsDimension="3">
+            500020.5 5500000 0
+            500030 5500000  0
+            500030 5500100 0
+500020.5 5500000 0</gml:posList></gml:LinearRing></gml:exterior></gml:Polygon></gml:surfaceMember></gml:MultiSurface></tran:lod2MultiSurface>
         </tran:TrafficArea>
       </tran:trafficArea>
     </tran:Road>

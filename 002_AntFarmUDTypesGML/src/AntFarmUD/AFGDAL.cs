@@ -157,6 +157,7 @@ namespace AntFarmUD
                 Feature feature = layer.GetNextFeature();
                 layer.ResetReading();
 
+                feature?.Dispose();
                 feature = layer.GetNextFeature();
                 List<AFUDGeometry> geometries = new List<AFUDGeometry>();
 
@@ -239,7 +240,7 @@ namespace AntFarmUD
                     return typeof(long[]);
             }
 
-            return null;
+            return typeof(object);
         }
 
         static AFUDGeometry ReportFeature(Feature feat, FeatureDefn def, ref System.Data.DataRow row, bool project, SpatialReference source, SpatialReference target)
@@ -275,8 +276,10 @@ namespace AntFarmUD
                     return feat.GetFieldAsInteger(index);
 
                 case FieldType.OFTIntegerList:
-                case FieldType.OFTInteger64List:
                     return feat.GetFieldAsIntegerList(index, out count);
+
+                case FieldType.OFTInteger64List:
+                    return feat.GetFieldAsInteger64List(index, out count);
 
                 case FieldType.OFTReal:
                     return feat.GetFieldAsDouble(index);
@@ -791,7 +794,7 @@ namespace AntFarmUD
                 }
 
 
-                if (geometries.Count > 1)
+                if (geometries.Count > 0)
                 {
                     int id = doc.InstanceDefinitions.Add(name.ToString(), name.ToString(), new Rhino.Geometry.Point3d(), geometries, objAttrs);
                     if (id >= 0)

@@ -91,7 +91,7 @@ namespace AntFarmUD.Kernel
                         settings);
 
                     var attslist = new List<APIAttribute>();
-                    var skipColumns = new List<int>();
+                    var skipColumns = new Dictionary<AFUDLayer, List<int>>();
 
                     //
                     // Generate attributes in the dataset
@@ -103,6 +103,7 @@ namespace AntFarmUD.Kernel
                         // layer's data type is kept.
                         foreach (var layer in model.Layers)
                         {
+                            skipColumns[layer] = new List<int>();
                             for (int i = 0; i < layer.Data.Columns.Count; i++)
                             {
                                 // ImportColumnDict is indexed without a null check here, so in
@@ -131,10 +132,8 @@ namespace AntFarmUD.Kernel
                                     }
                                     else
                                     {
-                                        // skipColumns is shared by all layers here, so it collects
-                                        // excluded column indices from every layer: column 2 of
-                                        // one layer and column 5 of another give [2, 5].
-                                        skipColumns.Add(i);
+                                        // Each layer keeps its own excluded column indices.
+                                        skipColumns[layer].Add(i);
                                     }
                                 }
                             }
@@ -147,17 +146,16 @@ namespace AntFarmUD.Kernel
                     //
                     // Generate Rhino Geometry from the Features
                     //
-                    skipColumns.Reverse();
-                    // The combined, reversed skipColumns list goes to every layer; each layer is
-                    // renamed to the merged name and always imported with its merge flag set to
-                    // true.
+                    foreach (var skip in skipColumns.Values) { skip.Reverse(); }
+                    // Each layer gets its own reversed skip list; each layer is renamed to the
+                    // merged name and always imported with its merge flag set to true.
                     foreach (var model in Models)
                     {
                         foreach (var layer in model.Layers)
                         {
                             layer.Name = matname;
                             AFGDAL.RhinoGeometry(layer,
-                                skipColumns, // Columns to skip
+                                skipColumns[layer], // Columns to skip
                                 apidsa, // Dataset to add to
                                 Doc,
                                 true);
