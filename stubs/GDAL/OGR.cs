@@ -152,39 +152,23 @@ namespace OSGeo.OGR
 
         public long GetFieldAsInteger64(int id) => Native.OGR_F_GetFieldAsInteger64(handle, id);
 
-        public int[] GetFieldAsIntegerList(int id, out int count)
-        {
-            IntPtr values = Native.OGR_F_GetFieldAsIntegerList(handle, id, out count);
-            int[] list = new int[count];
-            if (count > 0)
-            {
-                Marshal.Copy(values, list, 0, count);
-            }
+        public int[] GetFieldAsIntegerList(int id, out int count) => CopyList<int>(Native.OGR_F_GetFieldAsIntegerList(handle, id, out count), count, Marshal.Copy);
 
-            return list;
-        }
-
-        public long[] GetFieldAsInteger64List(int id, out int count)
-        {
-            IntPtr values = Native.OGR_F_GetFieldAsInteger64List(handle, id, out count);
-            long[] list = new long[count];
-            if (count > 0)
-            {
-                Marshal.Copy(values, list, 0, count);
-            }
-
-            return list;
-        }
+        public long[] GetFieldAsInteger64List(int id, out int count) => CopyList<long>(Native.OGR_F_GetFieldAsInteger64List(handle, id, out count), count, Marshal.Copy);
 
         public double GetFieldAsDouble(int id) => Native.OGR_F_GetFieldAsDouble(handle, id);
 
-        public double[] GetFieldAsDoubleList(int id, out int count)
+        public double[] GetFieldAsDoubleList(int id, out int count) => CopyList<double>(Native.OGR_F_GetFieldAsDoubleList(handle, id, out count), count, Marshal.Copy);
+
+        /// <summary>
+        /// Copies a list GDAL keeps (count values at the pointer) into an array.
+        /// </summary>
+        static T[] CopyList<T>(IntPtr values, int count, Action<IntPtr, T[], int, int> copy)
         {
-            IntPtr values = Native.OGR_F_GetFieldAsDoubleList(handle, id, out count);
-            double[] list = new double[count];
+            T[] list = new T[count];
             if (count > 0)
             {
-                Marshal.Copy(values, list, 0, count);
+                copy(values, list, 0, count);
             }
 
             return list;
