@@ -10,9 +10,9 @@ namespace AntFarmIO.UI.Controls
     {
         internal AFINameCell()
         {
-            CommitEdit += OnCommintEdit;
+            CommitEdit += OnCommitEdit;
         }
-        private void OnCommintEdit(object sender, CellEventArgs e)
+        private void OnCommitEdit(object sender, CellEventArgs e)
         {
         }
         protected override Control OnCreateCell(CellEventArgs args)

@@ -12,10 +12,10 @@ namespace AntFarmIO.UI.Controls
 
         internal AFISizeCell()
         {
-            this.CommitEdit += OnCommintEdit;
+            this.CommitEdit += OnCommitEdit;
         }
 
-        private void OnCommintEdit(object sender, CellEventArgs e)
+        private void OnCommitEdit(object sender, CellEventArgs e)
         {
         }
 

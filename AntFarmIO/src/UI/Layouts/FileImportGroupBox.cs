@@ -26,10 +26,10 @@ namespace AntFarmIO.UI.Layouts
             ViewModel = viewModel;
 
             Text = "Files: ";
-            Font fbl = Font;
+            Font font = Font;
             // Rebuilt from the current font so the group box header is bold but keeps its family,
             // size and decoration.
-            Font = new Font(fbl.Family, fbl.Size, FontStyle.Bold, fbl.FontDecoration);
+            Font = new Font(font.Family, font.Size, FontStyle.Bold, font.FontDecoration);
             BackgroundColor = Colors.Transparent;
 
             Padding = new Padding(4);

@@ -237,9 +237,9 @@ namespace AntFarmIO.UI.Layouts
             }
             ViewModel.DataSetColour = colourDialog.Color;
             // Each layer gets its own new AFColour built from the dataset colour.
-            foreach (AFUDLayer dataTableTreeGridItem in ViewModel.Data)
+            foreach (AFUDLayer layer in ViewModel.Data)
             {
-                dataTableTreeGridItem.Colour = new AFColour(ViewModel.DataSetColour);
+                layer.Colour = new AFColour(ViewModel.DataSetColour);
             }
         }
     }

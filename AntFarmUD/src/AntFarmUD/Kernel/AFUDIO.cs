@@ -57,7 +57,7 @@ namespace AntFarmUD.Kernel
             {
                 // One schema collects every dataset created below and is committed at the end of
                 // whichever branch runs.
-                var ds = AntFarmAPI.SchemaNew(ApiId, false);
+                var schema = AntFarmAPI.SchemaNew(ApiId, false);
 
                 if (MergeData)
                 {
@@ -68,15 +68,15 @@ namespace AntFarmUD.Kernel
                     //
                     // Get or Create a dataset for the data
                     //
-                    string matname;
+                    string dataSetName;
                     if (string.IsNullOrEmpty(MergeDataSetName))
                     {
                         // Models must hold at least one model here, or indexing fails.
-                        matname = Models[0].Name;
+                        dataSetName = Models[0].Name;
                     }
                     else
                     {
-                        matname = MergeDataSetName;
+                        dataSetName = MergeDataSetName;
                     }
                     //
                     // Get a dataset to export from model name
@@ -86,8 +86,8 @@ namespace AntFarmUD.Kernel
                     // bytes in that order, sets the merged dataset's colour.
                     var settings = AntFarmAPI.DataSetSettingsNew(ApiId, ObjectType.None, false, apiColour, 24, false);
 
-                    var apidsa = AntFarmAPI.DataSetNew(ApiId,
-                        matname,
+                    var dataSet = AntFarmAPI.DataSetNew(ApiId,
+                        dataSetName,
                         settings);
 
                     var attslist = new List<APIAttribute>();
@@ -141,7 +141,7 @@ namespace AntFarmUD.Kernel
                     }
 
                     // Attributes are declared once, before any geometry is added.
-                    apidsa.UpdateAttributes(attslist);
+                    dataSet.UpdateAttributes(attslist);
 
                     //
                     // Generate Rhino Geometry from the Features
@@ -153,10 +153,10 @@ namespace AntFarmUD.Kernel
                     {
                         foreach (var layer in model.Layers)
                         {
-                            layer.Name = matname;
+                            layer.Name = dataSetName;
                             AFGDAL.RhinoGeometry(layer,
                                 skipColumns[layer], // Columns to skip
-                                apidsa, // Dataset to add to
+                                dataSet, // Dataset to add to
                                 Doc,
                                 true);
                         }
@@ -164,9 +164,9 @@ namespace AntFarmUD.Kernel
 
                     // The dataset is checked in before it is added to the schema, and the schema
                     // is committed once after all layers.
-                    AntFarmAPI.DataSetCheckIn(apidsa);
-                    ds.DataSetAdd(apidsa);
-                    ds.Commit(false);
+                    AntFarmAPI.DataSetCheckIn(dataSet);
+                    schema.DataSetAdd(dataSet);
+                    schema.Commit(false);
                 }
 
                 else
@@ -208,7 +208,6 @@ namespace AntFarmUD.Kernel
                             // skip indices refer only to this layer's columns; after reversal they
                             // run in descending order.
                             var attslist = new List<APIAttribute>();
-                            var multiPartAttsList = new List<List<object>>();
                             var skipColumns = new List<int>();
 
                             for (int i = 0; i < layer.Data.Columns.Count; i++)
@@ -242,11 +241,11 @@ namespace AntFarmUD.Kernel
 
                             var settings = AntFarmAPI.DataSetSettingsNew(ApiId, ObjectType.None, false, layer.Colour.ToAPIColour(), 24, false);
 
-                            var apidsa = AntFarmAPI.DataSetNew(ApiId,
+                            var dataSet = AntFarmAPI.DataSetNew(ApiId,
                                 name,
                                 settings);
 
-                            apidsa.UpdateAttributes(attslist);
+                            dataSet.UpdateAttributes(attslist);
 
                             //
                             // Generate Rhino Geometry from the Features
@@ -256,17 +255,17 @@ namespace AntFarmUD.Kernel
                             // on.
                             AFGDAL.RhinoGeometry(layer,
                                 skipColumns, // Columns to skip
-                                apidsa, // Dataset to add to
+                                dataSet, // Dataset to add to
                                 Doc,
                                 model.MergeLayer);
 
-                            AntFarmAPI.DataSetCheckIn(apidsa);
-                            ds.DataSetAdd(apidsa);
+                            AntFarmAPI.DataSetCheckIn(dataSet);
+                            schema.DataSetAdd(dataSet);
 
                         }
                     }
                     // A single commit covers every dataset added in the loops.
-                    ds.Commit(false);
+                    schema.Commit(false);
                 }
 
                 //
