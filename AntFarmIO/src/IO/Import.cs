@@ -63,7 +63,7 @@ namespace AntFarmIO.IO
             {
                 // AFUDException becomes an AFIException with code Failed; other exceptions pass
                 // through unchanged.
-                throw new AFIException((Exception)ex);
+                throw new AFIException(ex);
             }
         }
     }

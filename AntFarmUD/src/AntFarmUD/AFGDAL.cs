@@ -288,8 +288,7 @@ namespace AntFarmUD
                     return feat.GetFieldAsDoubleList(index, out count);
 
                 case FieldType.OFTString:
-                    string str = feat.GetFieldAsString(index);
-                    return str;
+                    return feat.GetFieldAsString(index);
 
                 case FieldType.OFTStringList:
                     return feat.GetFieldAsStringList(index);

@@ -23,9 +23,7 @@ namespace AntFarmIO.UI.Controls
         {
             if (args.Item is AFITreeGridItem item)
             {
-                Label label = new Label { TextAlignment = TextAlignment.Right };
-
-                return label;
+                return new Label { TextAlignment = TextAlignment.Right };
             }
 
             return base.OnCreateCell(args);

@@ -19,12 +19,9 @@ namespace AntFarmIO.UI.Controls
 
         protected override void OnConfigureCell(CellEventArgs args, Control control)
         {
-            string value;
-
             if (control is Label label && args.Item is TreeGridItem item && item.GetValue(args.Column) is string)
             {
-                value = item.GetValue(args.Column) as string;
-                label.Text = value;
+                label.Text = item.GetValue(args.Column) as string;
             }
 
             // Also runs after the label text is set, not only as a fallback.

@@ -99,7 +99,7 @@ namespace AntFarmIO.UI.Layouts
                         {
                             file.ViewModel.Import,
                             file.ViewModel.FileInfo.Name,
-                            (long)file.ViewModel.FileInfo.Length,
+                            file.ViewModel.FileInfo.Length,
                         },
                         Tag = new object[]
                         {
